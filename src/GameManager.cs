@@ -231,12 +231,12 @@ Once you have delivered the package I will reward you.";
                     ShowMissionsMenu();
                     PauseGame();
                 }
-                else if (ShopMenu.GetComponent<ShopScript>().Tab1.activeSelf)
+                else if (ShopMenu.GetComponent<ShopScript>().Tab1.activeInHierarchy)
                 {
                     ShowShopMenuTab_1();
                     PauseGame();
                 }
-                else if (ShopMenu.GetComponent<ShopScript>().Tab2.activeSelf)
+                else if (ShopMenu.GetComponent<ShopScript>().Tab2.activeInHierarchy)
                 {
                     ShowShopMenuTab_2();
                     PauseGame();
@@ -614,6 +614,7 @@ Once you have delivered the package I will reward you.";
         CurrentMissionType = 0;
         MissionInfoButton.SetActive(false);
         PM.CanEnterExitBuilding = false;
+        PackageDeliverySpot.SetActive(false);
         Destroy(TargetPackage);
     }
     public void ShootOutFailed()
@@ -632,7 +633,6 @@ Once you have delivered the package I will reward you.";
         StartCoroutine(ShowAdvertisement());
         // Counts finished missions. AskForRating asks once the count reaches 7 and resets it to 0.
         PlayerPrefs.SetInt("AskForRating", PlayerPrefs.GetInt("AskForRating") + 1);
-        AskForRating();
 
         SM.PlayEarnedMoney();
 
@@ -712,6 +712,8 @@ Once you have delivered the package I will reward you.";
         CurrentMissionType = 0;
         AI.CheckMission();
         MissionInfoButton.SetActive(false);
+        // Asked after the payout popup, which would otherwise replace it.
+        AskForRating();
 
         // Level-up needs experience strictly above 25 times the level. For example, level 2 needs
         // more than 50. LevelUp sets experience back to 0, so any surplus is dropped and at most

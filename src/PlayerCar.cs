@@ -72,6 +72,8 @@ public class PlayerCar : MonoBehaviour {
 	
 	public void SwitchToMergedModel(bool BOOL)
 	{
+		CarMerged.SetActive(BOOL);
+		CarNotMerged.SetActive(!BOOL);
 	}
 
     public void OnTriggerEnter(Collider other)

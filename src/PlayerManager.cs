@@ -143,6 +143,7 @@ public class PlayerManager : MonoBehaviour
                             // Owner 1 is the player, the same value the trigger code checks to
                             // decide whether entering a building starts a takeover shootout.
                             CurrentBuilding.ChangeOwner(1);
+                            GM.BuildingTakeOver = false;
                         }
                     }
                 }
@@ -538,11 +539,21 @@ public class PlayerManager : MonoBehaviour
     }
     
     /// <summary>
-    /// Update calls this when Space is pressed, but it does nothing.
+    /// Update calls this when Space is pressed. Locks on to the next enemy after the locked one
+    /// that can see the player, going round the list.
     /// </summary>
     public void SwitchTarget()
     {
-
+        for (int n = 1; n <= CurrentBuilding.EnemyGangsters.Count; n++)
+        {
+            int i = (CurrentLockedEnemy + n) % CurrentBuilding.EnemyGangsters.Count;
+            if (CurrentBuilding.EnemyGangsters[i].GetComponent<EnemyGangster>().CanSeePlayer)
+            {
+                CurrentLockedEnemy = i;
+                LockOnTarget = true;
+                break;
+            }
+        }
     }
 
     // This is used to reset the variables and player when the player exits the building (combatmode)
@@ -839,8 +850,8 @@ public class PlayerManager : MonoBehaviour
             else
             {
                 SkipTargetLockFrame++;
-                // Only checks every few frames. This is used to lock onto an enemy.
-                if (SkipTargetLockFrame > 5)
+                // Only checks every few frames, while no enemy is locked, so SwitchTarget's choice holds.
+                if (SkipTargetLockFrame > 5 && !LockOnTarget)
                 {
                     SkipTargetLockFrame = 0;
                     for (int i = 0; i < CurrentBuilding.EnemyGangsters.Count; i++)

@@ -102,6 +102,7 @@ public class TrafficController : MonoBehaviour {
 				}
 				// Gameplay is unpaused only after all traffic has been set up.
 				GM.Paused = false;
+				StartCoroutine(CheckTraffic());
 		
 				yield return new WaitForSeconds(5f);
 						
@@ -174,6 +175,9 @@ public class TrafficController : MonoBehaviour {
 				}
 				
 				
+				// The next pass starts a frame after this one ends.
+				yield return null;
+				StartCoroutine(CheckTraffic());
 			}
 
 }
