@@ -73,6 +73,9 @@ public class JobTests : GameTest
         Assert.True(GM.ShopMenu.activeSelf && GM.Paused);
         Run("key Escape");
         Assert.True(!GM.ShopMenu.activeSelf && GM.PauseMenu.activeSelf);
+        // A closed shop no longer counts as an open submenu
+        Run("key Escape");
+        Assert.False(GM.ShopMenu.activeSelf || GM.Paused);
     }
 
     [Fact]
