@@ -473,7 +473,7 @@ public class JobTests : GameTest
         var gcs = cam.GetComponent<GameCameraScript>();
         var p = GM.PlayerCharacter.transform;
         Assert.True(!cam.enabled && gcs.enabled && cam.distance == 5);
-        Assert.Equal(Mathf.Sqrt(31.25f), Vector3.Distance(cam.transform.position, p.position), 2);
+        Assert.Equal((float)System.Math.Sqrt(31.25), Vector3.Distance(cam.transform.position, p.position), 2);
         Assert.Equal(p.position.y + 40, Obj("MiniMapCamera").transform.position.y, 1);
         Drive();
         Run("frames 1");
@@ -481,7 +481,7 @@ public class JobTests : GameTest
         Assert.Same(GM.PlayerCar.transform, cam.playerCar);
         Run("click GameManager EnterExitVehicle", "frames 1", "goto GarageEntrance", "click PopMenu Click_Accept", "frames 1");
         Assert.True(!cam.enabled && gcs.enabled && cam.distance == 3);
-        Assert.Equal(Mathf.Sqrt(15.25f), Vector3.Distance(cam.transform.position, p.position), 2);
+        Assert.Equal((float)System.Math.Sqrt(15.25), Vector3.Distance(cam.transform.position, p.position), 2);
     }
 
     [Fact]

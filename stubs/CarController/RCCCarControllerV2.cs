@@ -5,7 +5,7 @@ using UnityEngine;
 public class RCCCarControllerV2 : MonoBehaviour
 {
     public float speed;                 // km/h, never negative
-    public float MaxSpeed = 120, Acceleration = 30, BrakeForce = 60, Drag = 10, TurnRate = 60;
+    const float MaxSpeed = 120, Acceleration = 30, BrakeForce = 60, Drag = 10, TurnRate = 60;
     float signedSpeed;
 
     void FixedUpdate()

@@ -15,7 +15,7 @@ namespace UnityStandardAssets.Characters.ThirdPerson
     {
         public bool WalkingWaypoints;
         public List<GameObject> PlayerWaypoints = new List<GameObject>();
-        public float WalkSpeed = 3;
+        const float WalkSpeed = 3;
 
         void Update()
         {

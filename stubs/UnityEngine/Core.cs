@@ -23,7 +23,6 @@ namespace UnityEngine
         public override string ToString() => name;
         internal Object Copy() => (Object)MemberwiseClone();
 
-        public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
         public static Object Instantiate(Object original)
         {
             if (original is GameObject go) return Engine.Clone(go);
@@ -147,7 +146,6 @@ namespace UnityEngine
             }
         }
         public Vector3 localPosition { get => localPos; set => localPos = value; }
-        public Quaternion localRotation { get => localRot; set => localRot = Quaternion.Normalize(value); }
         public Vector3 position
         {
             get => par == null ? localPos : par.rotation * localPos + par.position;

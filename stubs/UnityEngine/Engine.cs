@@ -15,8 +15,9 @@ namespace UnityEngine
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         internal static HashSet<KeyCode> keys = new HashSet<KeyCode>();
         public static Dictionary<string, Object> Prefabs = new Dictionary<string, Object>();
-        public static bool Loading, QuitRequested;
-        public static int FrameCount;
+        public static bool QuitRequested;
+        internal static bool Loading;
+        static int FrameCount;
         public static IEnumerable<GameObject> Objects => objects;
 
         public static void Reset(int seed)

@@ -53,7 +53,6 @@ namespace UnityEngine
         public static bool HasKey(string key) => values.ContainsKey(key);
         public static int GetInt(string key) => values.TryGetValue(key, out int v) ? v : 0;
         public static void SetInt(string key, int value) { values[key] = value; Write(); }
-        public static void DeleteAll() { values.Clear(); Write(); }
     }
 
     // There are no asset files: a prefab the scene registered, else a blank placeholder.
