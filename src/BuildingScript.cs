@@ -18,6 +18,13 @@ public class BuildingScript : MonoBehaviour
     public GameObject[] Gangsters = new GameObject[0];          // This building's gangsters, hidden until a shootout
     [HideInInspector] public List<GameObject> EnemyGangsters = new List<GameObject>();
 
+    // A building taken over stays the player's: the owner is kept under the building's name
+    void Awake()
+    {
+        if (PlayerPrefs.HasKey("OwnedBy_" + name))
+            OwnedBy = PlayerPrefs.GetInt("OwnedBy_" + name);
+    }
+
     public void EnterBuilding(bool Shootout)
     {
         MovePlayer(InsideSpawn);
@@ -56,11 +63,13 @@ public class BuildingScript : MonoBehaviour
         EnemyGangsters.Clear();
         GM.SetCamera(1);
         GM.ShowMiniMap();
+        GM.EnterExitTexture.transform.gameObject.SetActive(true);
     }
 
     public void ChangeOwner(int Owner)
     {
         OwnedBy = Owner;
+        PlayerPrefs.SetInt("OwnedBy_" + name, Owner);
     }
 
     void MovePlayer(GameObject Spawn)

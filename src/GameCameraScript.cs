@@ -6,9 +6,12 @@ public class GameCameraScript : MonoBehaviour {
 	void LateUpdate() {
 		RCCCarCamera RCC = GetComponent<RCCCarCamera>();
 		Transform T = RCC.playerCar;
-		// While following it keeps its yaw around the player; otherwise it swings back behind.
+		PlayerManager PM = T.GetComponent<PlayerManager>();
+		// While following it keeps its yaw around the player, turned by the right stick (90 degrees
+		// a second at full push); otherwise it swings back behind.
 		float Yaw = transform.eulerAngles.y;
 		if (!RCC.FollowPlayer) Yaw = Mathf.LerpAngle(Yaw, T.eulerAngles.y, 5 * Time.deltaTime);
+		else if (PM) Yaw += PM.Rh * 90 * Time.deltaTime;
 		transform.position = T.position - Quaternion.Euler(0, Yaw, 0) * Vector3.forward * RCC.distance + Vector3.up * RCC.height;
 		transform.LookAt(T.position + Vector3.up * RCC.heightOffset);
 	}

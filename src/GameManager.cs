@@ -626,6 +626,7 @@ Once you have delivered the package I will reward you.";
         PM.LockOnTarget = false;
         CurrentMissionType = 0;
         MissionInfoButton.SetActive(false);
+        BuildingTakeOver = false;
         PM.CurrentBuilding.ExitBuilding();
     }
     public void FinishMission()
@@ -938,6 +939,7 @@ Once you have delivered the package I will reward you.";
         {
             POPM.NewPopMenu(2, false, 5, "You do not have enough money.\nWould you like to go to the shop?", null);
         }
+        UpdateMoneyLabel();
     }
     public void QuitMission()
     {
@@ -1025,6 +1027,8 @@ Once you have delivered the package I will reward you.";
         SM.PlayClick();
         Paused = false;
         ShopMenu.SetActive(false);
+        if (!IsInsideBuilding)
+            MiniMap.SetActive(true);
     }
     public void ShowShopMenuTab_1()
     {
@@ -1352,12 +1356,13 @@ Once you have delivered the package I will reward you.";
                 TUT.EnteredCar();
             }
         }
-        // Entering a car of the requested type during a steal mission picks one random delivery
-        // spot and shows it.
+        // Entering a car of the requested type during a steal mission hides the spot shown before,
+        // if any, then picks one random delivery spot and shows it.
         if (CurrentMissionType == 1 && CarTypeToSteal == PlayerGameObject.GetComponent<PlayerCar>().CarType)
         {
             IsDrivingMissionCar = true;
             POPM.NewPopMenu(2, true, 0, "Well done!\nYou got the car i want.\nNow drive it to the delivery area to get paid!", null);
+            try { CarDeliverySpot.SetActive(false); } catch { }
             CarDeliverySpot = CarDeliverySpotArray[UnityEngine.Random.Range(0, CarDeliverySpotArray.Length)];
             CarDeliverySpot.SetActive(true);
         }
@@ -1468,6 +1473,7 @@ Once you have delivered the package I will reward you.";
             Money += 50;
             SM.PlayMissionFinish();
             SAVE.SaveGame(false);
+            UpdateMoneyLabel();
         }
     }
     public void ShowMiniMap()

@@ -105,11 +105,10 @@ public class PopMenu : MonoBehaviour {
 
 	//Assigns all the variables with the values of the choosen layout
 	public void ChooseLayout(int Layout) {
-		// Layout 4 is never turned off here, so once shown it stays active when another layout is
-		// chosen.
 		Layout_1.SetActive(false);
 		Layout_2.SetActive(false);
 		Layout_3.SetActive(false);
+		Layout_4.SetActive(false);
 		if(Layout == 1) {
 			Txt = Layout_1_txt.GetComponent<UILabel>();
 			Image = Layout_1_Image.GetComponent<UITexture>();
@@ -203,6 +202,8 @@ public class PopMenu : MonoBehaviour {
 			if(GM.Money < 0) {
 				GM.Money = 0;
 			}
+			GM.SAVE.SaveGame(false);
+			GM.UpdateMoneyLabel();
 			GM.POPM.CloseMenuNow();
 			GM.Paused = false;
 			//Player enter building(s)
@@ -259,9 +260,10 @@ public class PopMenu : MonoBehaviour {
 			GM.BuildingTakeOver = false;
 		}
 		// Closing or declining the shop, the revive offer or the revive itself counts as failing
-		// the shootout.
+		// the shootout, which unpauses the game.
 		if(AcceptCase == 4 || AcceptCase == 8 || AcceptCase == 9) {
 			GM.ShootOutFailed();
+			GM.Paused = false;
 		}
 		if(AcceptCase == 7) {
 			GM.BuildingTakeOver = false;

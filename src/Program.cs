@@ -7,84 +7,84 @@ public static class Program
 {
     static GameManager GM => GameObject.Find("GameManager").GetComponent<GameManager>();
     static PlayerManager PM => GM.PlayerCharacter.GetComponent<PlayerManager>();
-    static void W(string s) => Console.WriteLine(s);
-    static string On(GameObject g, string n) => g.activeInHierarchy ? " " + n : "";
+    static void Print(string text) => Console.WriteLine(text);
+    static string IfActive(GameObject obj, string name) => obj.activeInHierarchy ? " " + name : "";
 
     public static void Main()
     {
         Engine.Reset(Environment.TickCount);
         Scene.Build();
-        string l;
-        while (!Engine.QuitRequested && (l = Console.ReadLine()) != null && l.Trim() != "quit") Run(l);
+        string line;
+        while (!Engine.QuitRequested && (line = Console.ReadLine()) != null && line.Trim() != "quit") Run(line);
     }
 
     public static void Run(string line)
     {
-        W("> " + line);
-        var a = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-        if (a.Length == 0) return;
-        var o = a.Length > 1 ? GameObject.Find(a[1]) : null;
+        Print("> " + line);
+        var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0) return;
+        var target = words.Length > 1 ? GameObject.Find(words[1]) : null;
         try
         {
-            switch (a[0])
+            switch (words[0])
             {
-                case "frames": Engine.Frames(int.Parse(a[1])); break;
+                case "frames": Engine.Frames(int.Parse(words[1])); break;
                 case "click":
-                    if (o)
-                        foreach (var m in o.GetComponents<MonoBehaviour>())
+                    if (target)
+                        foreach (var script in target.GetComponents<MonoBehaviour>())
                         {
-                            var mi = m.GetType().GetMethod(a[2]);
-                            if (mi == null) continue;
-                            mi.Invoke(m, a.Length > 3 ? new[] { int.TryParse(a[3], out int n) ? n : (object)a[3] } : null);
+                            var method = script.GetType().GetMethod(words[2]);
+                            if (method == null) continue;
+                            method.Invoke(script, words.Length > 3 ? new[] { int.TryParse(words[3], out int number) ? number : (object)words[3] } : null);
                             return;
                         }
-                    W("no " + a[1] + " with " + a[2]);
+                    Print("no " + words[1] + " with " + words[2]);
                     break;
-                case "key": Engine.PressKey(Enum.Parse<KeyCode>(a[1])); Engine.Frame(); break;
-                case "stick": PM.Lh = float.Parse(a[1]); PM.Lv = float.Parse(a[2]); break;
+                case "key": Engine.PressKey(Enum.Parse<KeyCode>(words[1])); Engine.Frame(); break;
+                case "stick": PM.Lh = float.Parse(words[1]); PM.Lv = float.Parse(words[2]); PM.Rh = words.Length > 3 ? float.Parse(words[3]) : 0; PM.Rv = words.Length > 4 ? float.Parse(words[4]) : 0; break;
                 case "goto":
-                    if (!o) { W("no " + a[1]); break; }
-                    GM.PlayerGameObject.transform.position = o.transform.position;
+                    if (!target) { Print("no " + words[1]); break; }
+                    GM.PlayerGameObject.transform.position = target.transform.position;
                     Engine.Frame();
                     break;
                 case "show": Show(); break;
                 case "where":
-                    foreach (var g in Engine.Objects)
-                        if (g.name == a[1]) W(g.name + " at " + g.transform.position + " rot " + g.transform.eulerAngles + (g.activeInHierarchy ? " active" : " inactive"));
+                    foreach (var obj in Engine.Objects)
+                        if (obj.name == words[1]) Print(obj.name + " at " + obj.transform.position + " rot " + obj.transform.eulerAngles + (obj.activeInHierarchy ? " active" : " inactive"));
                     break;
-                default: W("unknown command"); break;
+                default: Print("unknown command"); break;
             }
         }
-        catch (Exception e) { W("error: " + (e.InnerException ?? e).Message); }
+        catch (Exception exception) { Print("error: " + (exception.InnerException ?? exception).Message); }
     }
 
     static void Show()
     {
-        var g = GM; var pm = PM; var p = g.POPM;
-        W("money " + g.MoneyLabel.text + " gold " + g.GoldBarLabel.text);
-        if (p.PopOpen)
-            W("popup: " + p.Txt.text.Replace("\n", " ") + " |" + On(p.AcceptButton, "Accept") + On(p.DeclineButton, "Decline") + On(p.ContinueButton, "Continue"));
-        var s = "";
-        foreach (var f in typeof(GameManager).GetFields())
-            if (f.GetValue(g) is GameObject o && o && !f.Name.StartsWith("Player") && !f.IsDefined(typeof(HideInInspector))) s += On(o, o.name);
-        var sh = g.ShopMenu.GetComponent<ShopScript>();
-        foreach (var o in new[] { sh.Tab1, sh.Tab2, g.REM.Tab_1, g.REM.Tab_2 }) s += On(o, o.name);
-        W("on:" + s);
-        s = "";
-        foreach (var o in Engine.Objects)
-            if (o.activeInHierarchy && o.transform.parent && o.transform.parent.name.EndsWith("Menu") && o.GetComponent<UILabel>() is UILabel l) s += " " + o.name + ": " + l.text;
-        if (s != "") W("menu:" + s);
-        W("mission " + g.CurrentMissionType + " car " + g.CarTypeToSteal + " arrow " + (g.AI.Target ? g.AI.Target.name : "none"));
-        if (g.CombatMode)
-            W("health " + pm.healthLabel.text + " armor " + pm.armorLabel.text + " ammo " + pm.AmmoInClipLabel.text + "/" + pm.AmmoInInventoryLabel.text + " gangsters " + g.GangstersToKill);
-        if (pm.SliderFG.color.a > 0) W("stamina " + pm.UIS.value.ToString("0.00") + " bar " + pm.SliderFG.color.a.ToString("0.00") + (pm.PlayerTired ? " tired" : ""));
-        if (g.LoadingScreenLoader.activeSelf)
+        var gameManager = GM; var playerManager = PM; var popMenu = gameManager.POPM;
+        Print("money " + gameManager.MoneyLabel.text + " gold " + gameManager.GoldBarLabel.text);
+        if (popMenu.PopOpen)
+            Print("popup: " + popMenu.Txt.text.Replace("\n", " ") + " |" + IfActive(popMenu.AcceptButton, "Accept") + IfActive(popMenu.DeclineButton, "Decline") + IfActive(popMenu.ContinueButton, "Continue"));
+        var items = "";
+        foreach (var field in typeof(GameManager).GetFields())
+            if (field.GetValue(gameManager) is GameObject obj && obj && !field.Name.StartsWith("Player") && !field.IsDefined(typeof(HideInInspector))) items += IfActive(obj, obj.name);
+        var shop = gameManager.ShopMenu.GetComponent<ShopScript>();
+        foreach (var obj in new[] { shop.Tab1, shop.Tab2, gameManager.REM.Tab_1, gameManager.REM.Tab_2 }) items += IfActive(obj, obj.name);
+        Print("on:" + items);
+        items = "";
+        foreach (var obj in Engine.Objects)
+            if (obj.activeInHierarchy && obj.transform.parent && obj.transform.parent.name.EndsWith("Menu") && obj.GetComponent<UILabel>() is UILabel label) items += " " + obj.name + ": " + label.text;
+        if (items != "") Print("menu:" + items);
+        Print("mission " + gameManager.CurrentMissionType + " car " + gameManager.CarTypeToSteal + " arrow " + (gameManager.AI.Target ? gameManager.AI.Target.name : "none"));
+        if (gameManager.CombatMode)
+            Print("health " + playerManager.healthLabel.text + " armor " + playerManager.armorLabel.text + " ammo " + playerManager.AmmoInClipLabel.text + "/" + playerManager.AmmoInInventoryLabel.text + " gangsters " + gameManager.GangstersToKill);
+        if (playerManager.SliderFG.color.a > 0) Print("stamina " + playerManager.UIS.value.ToString("0.00") + " bar " + playerManager.SliderFG.color.a.ToString("0.00") + (playerManager.PlayerTired ? " tired" : ""));
+        if (gameManager.LoadingScreenLoader.activeSelf)
             for (int i = 1; i < 10; i++)
             {
-                var h = (GameObject)typeof(LoadingScreenScript).GetField("Hint_" + i).GetValue(g.LoadingScreenLoader.GetComponent<LoadingScreenScript>());
-                if (h.activeSelf) W("hint: " + h.GetComponent<UILabel>().text);
+                var hint = (GameObject)typeof(LoadingScreenScript).GetField("Hint_" + i).GetValue(gameManager.LoadingScreenLoader.GetComponent<LoadingScreenScript>());
+                if (hint.activeSelf) Print("hint: " + hint.GetComponent<UILabel>().text);
             }
-        if (g.Tutorial) W("tutorial: " + g.TUT.TutorialLabel.text.Replace("\n", " "));
-        foreach (var o in g.PooledLabelArray) if (o.activeSelf) W("label: " + o.GetComponent<UILabel>().text);
+        if (gameManager.Tutorial) Print("tutorial: " + gameManager.TUT.TutorialLabel.text.Replace("\n", " "));
+        foreach (var obj in gameManager.PooledLabelArray) if (obj.activeSelf) Print("label: " + obj.GetComponent<UILabel>().text);
     }
 }

@@ -63,8 +63,12 @@ public class JobTests : GameTest
             Run("key Escape");
             Assert.True(!Obj(m) && GM.PauseMenu.activeSelf && GM.Paused);
         }
-        Assert.True(GM.REM.Tab_1.activeSelf);
-        Run("key Escape");
+        // The real estate menu opens on its first tab, after the second was shown
+        GM.REM.Tab_1.SetActive(false);
+        GM.REM.Tab_2.SetActive(true);
+        Run("click GameManager ShowRealEstateMenu");
+        Assert.True(GM.REM.Tab_1.activeSelf && !GM.REM.Tab_2.activeSelf);
+        Run("key Escape", "key Escape");
         Assert.False(GM.Paused || GM.PauseMenu.activeSelf || GM.ShopMenu.activeSelf);
         // An open popup takes Escape first
         Run("goto StartMission_Package", "key Escape");
@@ -92,6 +96,10 @@ public class JobTests : GameTest
         Run("goto " + (t == 1 ? "PlayerCar_1" : "TrafficCar_" + t + "(Clone)"), "click GameManager EnterExitVehicle", "frames 200");
         Assert.Equal(t, GM.PlayerGameObject.GetComponent<PlayerCar>().CarType);
         Assert.StartsWith("Well done!\nYou got the car i want.", Pop.Txt.text);
+        // Out and back in: a new spot, the old one hidden
+        var car = GM.PlayerGameObject.name;
+        Run("click PopMenu CloseMenu", "click GameManager EnterExitVehicle", "frames 1", "goto " + car, "click GameManager EnterExitVehicle", "frames 1");
+        Assert.Single(Engine.Objects, o => o.name == "CarDeliverySpot" && o.activeSelf);
         Assert.True(GM.CarDeliverySpot.activeSelf);
         Run("click PopMenu CloseMenu", "frames 1");
         Assert.Same(GM.CarDeliverySpot, GM.AI.Target);
@@ -104,7 +112,8 @@ public class JobTests : GameTest
         Assert.Equal(10 * t, GM.Money);
         Assert.Equal(10 * t, Pref("Money"));
         Assert.Equal(10 * t > 25 ? 0 : 10 * t, PM.Player_Experience);
-        Assert.False(GM.HasMission || GM.CarDeliverySpot.activeSelf);
+        Assert.False(GM.HasMission);
+        Assert.DoesNotContain(Engine.Objects, o => o.name == "CarDeliverySpot" && o.activeSelf);
     }
 
     [Fact]
@@ -137,7 +146,13 @@ public class JobTests : GameTest
     public void J06_ShootoutMission()
     {
         Saved();
-        Run("goto StartMission_ShootoutBar");
+        // A takeover quit from the pause menu is called off, the car button back
+        Run("goto Building_1", "click PopMenu Click_Accept", "click PopMenu Click_Decline", "click PopMenu Click_Accept", "frames 1");
+        Assert.False(GM.EnterExitTexture.gameObject.activeSelf);
+        Run("click GameManager PauseGame", "click GameManager QuitMission", "frames 1");
+        Assert.False(GM.BuildingTakeOver || GM.CombatMode || GM.Paused);
+        Assert.True(GM.EnterExitTexture.gameObject.activeSelf);
+        Run("frames 110", "goto PlayerCarSpawn", "goto StartMission_ShootoutBar");
         Assert.Equal(3, Case);
         Assert.StartsWith("We have found a gangster hideout", Pop.Txt.text);
         Run("click PopMenu Click_Accept");
@@ -156,6 +171,11 @@ public class JobTests : GameTest
         int locked = PM.CurrentLockedEnemy;
         Run("key Space");
         Assert.NotEqual(locked, PM.CurrentLockedEnemy);
+        // The right stick pushed all the way lets go of the lock
+        Run("stick 0 0 1 1", "frames 1");
+        Assert.False(PM.LockOnTarget);
+        Assert.Equal(-100, PM.TargetCursor.transform.position.x);
+        Run("stick 0 0");
         Kill();
         Assert.True(GM.ImpactArray_4[0].GetComponent<ParticleSystem>().isPlaying);
         Assert.Equal("Well done!\nThat will teach them a lesson!\nReward: $30", Pop.Txt.text);
@@ -164,6 +184,9 @@ public class JobTests : GameTest
         Assert.Equal(2, PM.Player_Level);
         Assert.False(GM.CombatMode || GM.HasMission);
         Assert.All(b.Gangsters, g => Assert.False(g.activeSelf));
+        Run("click PopMenu CloseMenu", "goto ExitBuildingArea");
+        Assert.False(GM.IsInsideBuilding);
+        Assert.True(GM.EnterExitTexture.gameObject.activeSelf);
     }
 
     [Fact]
@@ -254,6 +277,7 @@ public class JobTests : GameTest
         Run("click PopMenu Click_Accept");
         Assert.Equal("You purchased a car, it is parked outside.", Pop.Txt.text);
         Assert.Equal(40, GM.Money);
+        Assert.Equal("40", GM.MoneyLabel.text);
         Assert.Equal(40, Pref("Money"));
         Assert.Equal(2, Pref("OwnedCar"));
         Assert.Same(GM.PlayerCarGO_2, GM.PlayerCar);
@@ -261,6 +285,13 @@ public class JobTests : GameTest
         Assert.Equal(-10000, GM.PlayerCarGO_1.transform.position.x);
         Near(g.BuildingCarSpawnPosition.transform.position + Vector3.up * 1.5f, GM.PlayerCarGO_2.transform.position);
         Assert.Equal(90, GM.PlayerCarGO_2.transform.eulerAngles.y, 2);
+        // Parked outside: out of the garage, a few steps over to it and away
+        Run("click PopMenu CloseMenu", "frames 160", "goto ExitBuildingArea");
+        Assert.False(GM.IsInsideBuilding);
+        Assert.InRange(Vector3.Distance(GM.PlayerCharacter.transform.position, GM.PlayerCarGO_2.transform.position), 4, 15);
+        Run("goto PlayerCar_2", "click GameManager EnterExitVehicle", "frames 1");
+        Assert.Same(GM.PlayerCarGO_2, GM.PlayerGameObject);
+        Assert.Equal(2, PM.PlayerMovementMode);
     }
 
     [Fact]
@@ -332,7 +363,7 @@ public class JobTests : GameTest
     {
         Saved();
         Run("click GameManager ShowRealEstateMenu");
-        Assert.True(GM.RealEstateMenu.activeSelf && GM.REM.Tab_1.activeSelf && !GM.REM.Tab_2.activeSelf && GM.Paused);
+        Assert.True(GM.RealEstateMenu.activeSelf && GM.Paused);
         Run("click GameManager ShowRealEstateMenu");
         Assert.False(GM.RealEstateMenu.activeSelf || GM.Paused);
         // Take over an enemy building
@@ -347,8 +378,10 @@ public class JobTests : GameTest
         Assert.Equal(15, GM.Money);
         Assert.Equal(1, b.OwnedBy);
         Assert.False(GM.BuildingTakeOver);
-        // Its production comes in once a period
-        Run("click PopMenu CloseMenu", "frames 1600");
+        // Still owned after a restart; its production comes in once a period
+        Launch();
+        Run("frames 1600");
+        Assert.Equal(1, Obj("Building_1").GetComponent<BuildingScript>().OwnedBy);
         Assert.Equal(25, GM.Money);
         Assert.Equal(25, Pref("Money"));
         Assert.True(GM.RealEstateDoneMenu.activeSelf);
@@ -432,7 +465,7 @@ public class JobTests : GameTest
         Run("click GameManager MoreGames", "click GameManager OpenFacebook", "click GameManager OpenFacebook");
         Assert.Contains("Open URL: market://search", Out.ToString());
         Assert.Contains("Open URL: https://www.facebook.com/", Out.ToString());
-        Assert.Equal(50, GM.Money);
+        Assert.Equal("50", GM.MoneyLabel.text);
         Assert.Equal(50, Pref("Money"));
         Launch();
         Run("frames 1", "click GameManager OpenFacebook");
@@ -450,10 +483,11 @@ public class JobTests : GameTest
         Assert.True(Engine.QuitRequested);
     }
 
-    [Theory, InlineData(0), InlineData(1)]
-    public void J19_Ads(int disableAds)
+    // J01 sees the ad sequence with ads on; with them off it runs without the request
+    [Fact]
+    public void J19_Ads()
     {
-        Saved("DisableAds", disableAds);
+        Saved("DisableAds", 1);
         Out.GetStringBuilder().Clear();
         Run("goto StartMission_Package", "click PopMenu Click_Accept", "frames 1");
         Assert.True(GM.LoadingScreenLoader.activeSelf);
@@ -462,7 +496,7 @@ public class JobTests : GameTest
         Assert.True(GM.BlackScreen.activeSelf && !GM.LoadingScreenLoader.activeSelf);
         Run("frames 80");
         Assert.True(GM.MiniMap.activeSelf && GM.HouseAdPop.activeSelf && GM.HouseAdPop2.activeSelf && !GM.BlackScreen.activeSelf);
-        Assert.Equal(disableAds == 0, Out.ToString().Contains("Ad requested"));
+        Assert.DoesNotContain("Ad requested", Out.ToString());
     }
 
     [Fact]
@@ -475,6 +509,11 @@ public class JobTests : GameTest
         Assert.True(!cam.enabled && gcs.enabled && cam.distance == 5);
         Assert.Equal((float)System.Math.Sqrt(31.25), Vector3.Distance(cam.transform.position, p.position), 2);
         Assert.Equal(p.position.y + 40, Obj("MiniMapCamera").transform.position.y, 1);
+        // The right stick turns it around the player, a quarter turn a second
+        float yaw = cam.transform.eulerAngles.y;
+        Run("stick 0 0 1 1", "frames 50", "stick 0 0");
+        Assert.Equal((yaw + 90) % 360, cam.transform.eulerAngles.y, 0);
+        Assert.Equal((float)System.Math.Sqrt(31.25), Vector3.Distance(cam.transform.position, p.position), 2);
         Drive();
         Run("frames 1");
         Assert.True(cam.enabled && !gcs.enabled && cam.distance == 7);
@@ -497,8 +536,6 @@ public class JobTests : GameTest
         float y = sign.eulerAngles.y;
         Run("frames 10");
         Assert.Equal((y + 10) % 360, sign.eulerAngles.y, 1);
-        float tree = Obj("Tree").transform.eulerAngles.y;
-        Assert.Equal(System.Math.Round(tree), tree, 2);
         // A bumped pedestrian's floating line fades out and returns to the pool
         Run("goto Pedestrian_3(Clone)");
         var label = GM.PooledLabelArray.First(l => l.activeSelf).GetComponent<UILabel>();
@@ -507,6 +544,21 @@ public class JobTests : GameTest
         Run("frames 60");
         Assert.False(label.gameObject.activeSelf);
         Assert.Equal(1, label.alpha);
+        // Over launches: the tree turned whole degrees from the scene's 0, the bin off about one time in two
+        var trees = new System.Collections.Generic.List<float>();
+        int binsOff = 0;
+        for (int seed = 1; seed < 9; seed++)
+        {
+            Engine.Reset(seed);
+            Scene.Build();
+            Run("frames 1");
+            float tree = Obj("Tree").transform.eulerAngles.y;
+            Assert.Equal(System.Math.Round(tree), tree, 2);
+            trees.Add(tree);
+            if (!Engine.Objects.First(o => o.name == "Bin").activeSelf) binsOff++;
+        }
+        Assert.True(trees.Distinct().Count() > 4);
+        Assert.InRange(binsOff, 1, 7);
     }
 
     [Fact]
@@ -543,6 +595,7 @@ public class JobTests : GameTest
         Assert.False(Pop.PopOpen || GM.Paused);
         // A timed popup closes itself after 4 s
         Pop.NewPopMenu(2, true, 0, "Timed", null, true);
+        Assert.True(Pop.Layout_2.activeSelf && !Pop.Layout_4.activeSelf);
         Run("frames 190");
         Assert.True(Pop.PopOpen);
         Run("frames 20");

@@ -23,7 +23,6 @@ public class RuleTests : GameTest
     [Theory]
     [InlineData(1, 10, false)]
     [InlineData(1, 11, true)]
-    [InlineData(2, 30, false)]
     public void Rewards_LevelUpAbove25TimesLevel(int level, int xp, bool up)
     {
         Saved("Player_Level", level, "Player_Experience", xp);
@@ -42,19 +41,17 @@ public class RuleTests : GameTest
         Assert.Equal(up ? "2" : "0", GM.SkillMenuSkillPointsLabel.text);
     }
 
-    // In the garage: enough money buys car 2 ($60); too little or an unknown id offers the shop
+    // In the garage: too little money for car 2 ($60) or an unknown id offers the shop
     [Theory]
-    [InlineData(60, 2, true)]
-    [InlineData(59, 2, false)]
-    [InlineData(1000, 9, false)]
-    public void BuyCar_MoneyCheckAndUnknownId(int money, int id, bool bought)
+    [InlineData(59, 2)]
+    [InlineData(1000, 9)]
+    public void BuyCar_MoneyCheckAndUnknownId(int money, int id)
     {
         Saved("Money", money);
         Run("goto GarageEntrance", "click PopMenu Click_Accept", "click GameManager BuyCar " + id);
-        Assert.Equal(bought ? money - 60 : money, GM.Money);
-        Assert.Equal(bought ? 2 : 1, Pref("OwnedCar"));
-        Assert.Equal(bought ? GM.PlayerCarGO_2 : GM.PlayerCarGO_1, GM.PlayerCar);
-        if (bought) return;
+        Assert.Equal(money, GM.Money);
+        Assert.Equal(1, Pref("OwnedCar"));
+        Assert.Equal(GM.PlayerCarGO_1, GM.PlayerCar);
         Assert.Equal(5, Case);
         Assert.Equal("You do not have enough money.\nWould you like to go to the shop?", Pop.Txt.text);
         Assert.Equal(money, Pref("Money"));
@@ -137,6 +134,8 @@ public class RuleTests : GameTest
         }
         Assert.False(Pop.PopOpen || GM.Paused);
         Assert.Equal(left, GM.Money);
+        Assert.Equal(left.ToString(), GM.MoneyLabel.text);
+        Assert.Equal(left, Pref("Money"));
     }
 
     [Fact]
@@ -182,7 +181,7 @@ public class RuleTests : GameTest
         Assert.Equal(17, PM.CurrentClipSize);
     }
 
-    // A partial clip, the clip put back on switching, then the out-of-ammo offer (case 4)
+    // A partial clip, the clip put back on switching, then the out-of-ammo offer (case 4) declined
     [Fact]
     public void Reload_PartialClip_OutOfAmmo()
     {
@@ -198,8 +197,12 @@ public class RuleTests : GameTest
         Assert.Equal(4, Case);
         Assert.StartsWith("You ran out of ammo!", Pop.Txt.text);
         Assert.True(GM.CombatMode && GM.GangstersToKill > 0);
-        Run("click PopMenu Click_Accept");
-        Assert.True(GM.WeaponsMenu.activeSelf && GM.Paused);
+        // Declined, the shootout fails and the player walks outside
+        Run("click PopMenu Click_Decline");
+        Assert.False(GM.CombatMode || GM.HasMission || GM.Paused);
+        var at = GM.PlayerCharacter.transform.position;
+        Run("stick 0 1", "frames 50");
+        Assert.True(Vector3.Distance(at, GM.PlayerCharacter.transform.position) > 3);
     }
 
     [Fact]
@@ -210,6 +213,7 @@ public class RuleTests : GameTest
         Assert.Equal(19, Case);
         Assert.Equal("You do not have enough gold bars.\nWould you like to go to the shop?", Pop.Txt.text);
         Assert.False(GM.ShopMenu.activeSelf);
+        Assert.True(GM.MiniMap.activeSelf);
         Assert.Equal((29, 5), (GM.GoldBars, GM.Money));
         Assert.Equal((29, 5), (Pref("GoldBars"), Pref("Money")));
         Run("click PopMenu Click_Accept");

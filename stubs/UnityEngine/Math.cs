@@ -84,7 +84,6 @@ namespace UnityEngine
                 }
                 return new Vector3(Deg(ex), Deg(ey), Deg(ez));
             }
-            set { this = Euler(value); }
         }
         static float Deg(double r) { float d = ((float)(r * 180 / Math.PI) % 360 + 360) % 360; return d >= 359.9995f ? 0 : d; }
 
@@ -159,7 +158,6 @@ namespace UnityEngine
     {
         public const float Infinity = float.PositiveInfinity;
         public static float Abs(float f) => Math.Abs(f);
-        public static int Abs(int i) => Math.Abs(i);
         public static float Min(float a, float b) => Math.Min(a, b);
         public static float Max(float a, float b) => Math.Max(a, b);
         public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
@@ -178,7 +176,6 @@ namespace UnityEngine
         internal static System.Random rng = new System.Random();
         // As Unity: the integer form never returns max, and gives min when max <= min.
         public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
-        public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
         public static Vector2 insideUnitCircle
         {
             get

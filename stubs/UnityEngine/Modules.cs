@@ -136,7 +136,6 @@ namespace UnityEngine
         public Transform transform => collider?.transform;
         public Collider collider;
         public Vector3 point;
-        public float distance;
     }
 
     public static class Physics
@@ -154,7 +153,7 @@ namespace UnityEngine
                 float b = Vector3.Dot(oc, ray.direction), cc = oc.sqrMagnitude - c.radius * c.radius, d = b * b - cc;
                 if (cc < 0 || d < 0) continue;
                 float t = -b - (float)Math.Sqrt(d);
-                if (t >= 0 && t <= best) { best = t; hit = new RaycastHit { collider = c, point = ray.origin + ray.direction * t, distance = t }; }
+                if (t >= 0 && t <= best) { best = t; hit = new RaycastHit { collider = c, point = ray.origin + ray.direction * t }; }
             }
             return hit.collider != null;
         }
