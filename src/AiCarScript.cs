@@ -13,13 +13,11 @@ public class AiCarScript : MonoBehaviour {
 	[HideInInspector] public GameObject ReplacedCar;
 	public float Speed = 10;
 
-	GameObject Target;
 	int TargetIndex;
 
 	// Drives from the nearest waypoint on through TC.AiCarWaypoints in index order.
 	public void StartNow () {
 		TargetIndex = Nearest(TC.AiCarWaypoints, transform.position);
-		Target = TC.AiCarWaypoints[TargetIndex];
 	}
 
 	// The index of the waypoint nearest to Position; pedestrians use it too.
@@ -31,14 +29,20 @@ public class AiCarScript : MonoBehaviour {
 		return Index;
 	}
 
+	// Moves T towards Waypoints[Index], on to the next one once there; returns the index aimed at.
+	// Pedestrians use it too.
+	public static int Follow (Transform T, GameObject[] Waypoints, int Index, float Speed) {
+		if (T.position == Waypoints[Index].transform.position) Index = (Index + 1) % Waypoints.Length;
+		Vector3 P = Waypoints[Index].transform.position;
+		T.LookAt(P);
+		T.position = Vector3.MoveTowards(T.position, P, Speed * Time.deltaTime);
+		return Index;
+	}
+
 	void Update () {
-		if (Target == null || GM.Paused || Crashed) return;
-		if (transform.position == Target.transform.position) {
-			TargetIndex = (TargetIndex + 1) % TC.AiCarWaypoints.Length;
-			Target = TC.AiCarWaypoints[TargetIndex];
-		}
-		transform.LookAt(Target.transform.position);
-		transform.position = Vector3.MoveTowards(transform.position, Target.transform.position, Speed * Time.deltaTime);
+		// Started once TrafficController has set TC; parked cars never are.
+		if (TC == null || Parked || GM.Paused || Crashed) return;
+		TargetIndex = Follow(transform, TC.AiCarWaypoints, TargetIndex, Speed);
 	}
 
 	public void DisableCarSwitch (bool On) {

@@ -8,7 +8,6 @@ public class AiPedestrianScript : MonoBehaviour {
 	public float Speed = 1.5f;
 
 	Vector3 StartPosition;
-	GameObject Target;
 	int TargetIndex;
 	bool Idle;
 	float WaitTimer;
@@ -20,19 +19,14 @@ public class AiPedestrianScript : MonoBehaviour {
 	// Walks from the nearest waypoint on through TC.AiPedestrianWaypoints in index order.
 	public void StartNow () {
 		TargetIndex = AiCarScript.Nearest(TC.AiPedestrianWaypoints, transform.position);
-		Target = TC.AiPedestrianWaypoints[TargetIndex];
 	}
 
 	void Update () {
-		if (Target == null || GM.Paused || Dead || Idle) return;
+		// Started once TrafficController has set TC.
+		if (TC == null || GM.Paused || Dead || Idle) return;
 		// A bump stops it for a moment.
 		if (WaitTimer > 0) { WaitTimer -= Time.deltaTime; return; }
-		if (transform.position == Target.transform.position) {
-			TargetIndex = (TargetIndex + 1) % TC.AiPedestrianWaypoints.Length;
-			Target = TC.AiPedestrianWaypoints[TargetIndex];
-		}
-		transform.LookAt(Target.transform.position);
-		transform.position = Vector3.MoveTowards(transform.position, Target.transform.position, Speed * Time.deltaTime);
+		TargetIndex = AiCarScript.Follow(transform, TC.AiPedestrianWaypoints, TargetIndex, Speed);
 	}
 
 	public void DeathFunction () {

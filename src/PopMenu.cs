@@ -246,12 +246,6 @@ public class PopMenu : MonoBehaviour {
 		CloseMenuNow();
 		CloseMenuChecksALL();
 		CloseMenuChecksCLOSE();
-		
-		// The revive offer keeps the game paused through CloseMenuChecksALL, so declining it must
-		// unpause here.
-		if(AcceptCase == 9) {
-			GM.Paused = false;	
-		}
 	}
 
 	//Checks for events when PopMenu is being closed with the cross (not declining)
