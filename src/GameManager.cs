@@ -581,11 +581,13 @@ Once you have delivered the package I will reward you.";
                 if (BuildingArray[Index].GetComponent<BuildingScript>().BuildingType == 3) { DeliveryCarParkings.Add(BuildingArray[Index]); }
                 if (BuildingArray[Index].GetComponent<BuildingScript>().BuildingType == 4) { AmmuBarn.Add(BuildingArray[Index]); }
             }
-            if (RandomAttackBuilding == 1) { RandomID = UnityEngine.Random.Range(1, HalloweenBuildings.Count); }
-            if (RandomAttackBuilding == 2) { RandomID = UnityEngine.Random.Range(1, DeliveryCarParkings.Count); }
-            if (RandomAttackBuilding == 3) { RandomID = UnityEngine.Random.Range(1, HalloweenBuildings.Count); }
+            // The index is drawn from, and used in, the chosen category's list
+            List<GameObject> AttackBuildings = HalloweenBuildings;
+            if (RandomAttackBuilding == 1) { RandomID = UnityEngine.Random.Range(0, HalloweenBuildings.Count); }
+            if (RandomAttackBuilding == 2) { RandomID = UnityEngine.Random.Range(0, DeliveryCarParkings.Count); AttackBuildings = DeliveryCarParkings; }
+            if (RandomAttackBuilding == 3) { RandomID = UnityEngine.Random.Range(0, AmmuBarn.Count); AttackBuildings = AmmuBarn; }
             Debug.Log("Building Type: " + RandomAttackBuilding + " | Random building ID; " + RandomID);
-            PM.CurrentBuilding = BuildingArray[RandomID].GetComponent<BuildingScript>();
+            PM.CurrentBuilding = AttackBuildings[RandomID].GetComponent<BuildingScript>();
         }
         PM.CurrentBuilding.EnterBuilding(true);
         MissionInfoButton.SetActive(true);
@@ -698,7 +700,7 @@ Once you have delivered the package I will reward you.";
                 POPM.DeclineButton.SetActive(false);
                 Money += 30;
             }
-            PlayerPrefs.SetInt("DoubleReward", 30);
+            PlayerPrefs.SetInt("DoubleReward", BuildingTakeOver ? 15 : 30);
             PM.Player_Experience += 30;
             SAVE.SaveGame(false);
             PM.SwitchWeapon(0);

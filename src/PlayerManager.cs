@@ -902,7 +902,7 @@ public class PlayerManager : MonoBehaviour
 
         // This is for camera rotating around the player
         // Only allowed when the R joystick is not used
-        if (Rh != 0 && Rv != 0)
+        if (Rh != 0 || Rv != 0)
         {
            ResetCameraToBackTimer = 0f;
            GM.GameCamera.FollowPlayer = true;
@@ -1476,27 +1476,30 @@ public class PlayerManager : MonoBehaviour
             MuzzleFlash = Shotgun4.transform.Find("MuzzleFlash").gameObject;
         }
 
+        // Equipping a weapon puts the current clip back into the ammo of the weapon it came from
+        // and empties it (weapon 0 only puts the weapon away). Setting Reloading makes the next
+        // combat Update refill the clip for the new weapon.
+        if (Weapon != 0)
+        {
+            if (EquippedWeapon <= 4) { PistolAmmo += CurrentClipSize; }
+            else if (EquippedWeapon <= 8) { RifleAmmo += CurrentClipSize; }
+            else { ShotgunAmmo += CurrentClipSize; }
+            CurrentClipSize = 0;
+        }
+
         if (Weapon == 1 || Weapon == 2 || Weapon == 3 || Weapon == 4)
         {
             GM.WI.SetWeaponInformation(Weapon, true);
-            // Puts the current clip into inventory and empties it. Setting Reloading makes the
-            // next combat Update refill the clip for the new weapon.
-            PistolAmmo += CurrentClipSize;
-            CurrentClipSize = 0;
             Reloading = true;
         }
         if (Weapon == 5 || Weapon == 6 || Weapon == 7 || Weapon == 8)
         {
             GM.WI.SetWeaponInformation(Weapon, true);
-            RifleAmmo += CurrentClipSize;
-            CurrentClipSize = 0;
             Reloading = true;
         }
         if (Weapon == 9 || Weapon == 10 || Weapon == 11 || Weapon == 12)
         {
             GM.WI.SetWeaponInformation(Weapon, true);
-            ShotgunAmmo += CurrentClipSize;
-            CurrentClipSize = 0;
             Reloading = true;
         }
     }

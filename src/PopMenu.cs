@@ -271,8 +271,8 @@ public class PopMenu : MonoBehaviour {
 	//Checks for events when PopMenu is being closed or accepted
 	public void CloseMenuChecksALL() {
 		// Cases 4, 5 and 9 keep the game paused after closing; the weapon or shop menu or the
-		// revive handles unpausing.
-		if(AcceptCase != 4 && AcceptCase != 5 && AcceptCase != 9) {
+		// revive handles unpausing. A follow-up menu opened meanwhile keeps it paused too.
+		if(AcceptCase != 4 && AcceptCase != 5 && AcceptCase != 9 && !PopOpen) {
 			Debug.Log("AcceptCase: " + AcceptCase);
 			GM.Paused = false;	
 		}

@@ -35,8 +35,8 @@ public class SaveManager : MonoBehaviour
 	
 		/// <summary>
 		/// Writes live values only when a GameManager exists, a save already exists and
-		/// FirstSaveOveride is false. Otherwise every key is set to its starting value and then
-		/// loaded back.
+		/// FirstSaveOveride is false. With no save, or with FirstSaveOveride, every key is set to
+		/// its starting value and then loaded back. A save is never reset for want of a GameManager.
 		/// </summary>
 		public void SaveGame (bool FirstSaveOveride= false)
 		{
@@ -103,7 +103,7 @@ public class SaveManager : MonoBehaviour
 						PlayerPrefs.SetInt ("ShotgunAmmo", GM.PM.ShotgunAmmo);
 						PlayerPrefs.SetInt ("BodyArmor", GM.PM.BodyArmor);
 				
-				} else {
+				} else if (!PlayerPrefs.HasKey ("Money") || FirstSaveOveride) {
 						// First save, save has to be setup
 						PlayerPrefs.SetInt ("Money", 0);
 						PlayerPrefs.SetInt ("GoldBars", 0);

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -46,6 +47,11 @@ public class JobTests : GameTest
         Assert.True(GM.PlayerCarGO_3.activeSelf && !GM.PlayerCarGO_1.activeSelf);
         Assert.Equal(2, PM.Player_Level);
         Assert.Equal(30, PM.PistolAmmo);
+        // A save with no GameManager about (another scene) leaves the stored progress alone
+        var save = GM.SAVE;
+        Object.Destroy(GM.gameObject);
+        save.SaveGame();
+        Assert.Equal(50, Pref("Money"));
     }
 
     [Fact]
@@ -152,11 +158,22 @@ public class JobTests : GameTest
         Run("click GameManager PauseGame", "click GameManager QuitMission", "frames 1");
         Assert.False(GM.BuildingTakeOver || GM.CombatMode || GM.Paused);
         Assert.True(GM.EnterExitTexture.gameObject.activeSelf);
+        // The building is drawn from its category's own list, its first one too
+        var picked = new HashSet<string>();
+        for (int i = 0; i < 12; i++)
+        {
+            Run("frames 110", "goto PlayerCarSpawn");
+            Shootout();
+            picked.Add(PM.CurrentBuilding.name);
+            Run("click GameManager PauseGame", "click GameManager QuitMission");
+        }
+        Assert.True(picked.Contains("Building_1") && picked.Count > 3, string.Join(" ", picked));
         Run("frames 110", "goto PlayerCarSpawn", "goto StartMission_ShootoutBar");
         Assert.Equal(3, Case);
         Assert.StartsWith("We have found a gangster hideout", Pop.Txt.text);
         Run("click PopMenu Click_Accept");
         Assert.Equal(6, Case);
+        Assert.True(GM.Paused);
         Run("click PopMenu Click_Decline");
         Assert.Equal(7, Case);
         Run("click PopMenu Click_Accept", "frames 60");
@@ -356,6 +373,11 @@ public class JobTests : GameTest
         Assert.True(GM.MiniMap.activeSelf);
         Assert.Equal(7, Case);
         Assert.Equal("Do you want to enter the building and start the mission?", Pop.Txt.text);
+        // In the shootout the rifle's clip goes back to rifle ammo when the pistol is taken
+        Run("click PopMenu Click_Accept", "frames 60");
+        Assert.Equal((5, 15), (PM.RifleAmmo, PM.CurrentClipSize));
+        Run("click ThirdPersonController SwitchWeapon 1", "frames 60");
+        Assert.Equal((20, 23, 7), (PM.RifleAmmo, PM.PistolAmmo, PM.CurrentClipSize));
     }
 
     [Fact]
