@@ -583,9 +583,9 @@ Once you have delivered the package I will reward you.";
             }
             // The index is drawn from, and used in, the chosen category's list
             List<GameObject> AttackBuildings = HalloweenBuildings;
-            if (RandomAttackBuilding == 1) { RandomID = UnityEngine.Random.Range(0, HalloweenBuildings.Count); }
-            if (RandomAttackBuilding == 2) { RandomID = UnityEngine.Random.Range(0, DeliveryCarParkings.Count); AttackBuildings = DeliveryCarParkings; }
-            if (RandomAttackBuilding == 3) { RandomID = UnityEngine.Random.Range(0, AmmuBarn.Count); AttackBuildings = AmmuBarn; }
+            if (RandomAttackBuilding == 2) { AttackBuildings = DeliveryCarParkings; }
+            if (RandomAttackBuilding == 3) { AttackBuildings = AmmuBarn; }
+            RandomID = UnityEngine.Random.Range(0, AttackBuildings.Count);
             Debug.Log("Building Type: " + RandomAttackBuilding + " | Random building ID; " + RandomID);
             PM.CurrentBuilding = AttackBuildings[RandomID].GetComponent<BuildingScript>();
         }

@@ -1476,29 +1476,15 @@ public class PlayerManager : MonoBehaviour
             MuzzleFlash = Shotgun4.transform.Find("MuzzleFlash").gameObject;
         }
 
-        // Equipping a weapon puts the current clip back into the ammo of the weapon it came from
-        // and empties it (weapon 0 only puts the weapon away). Setting Reloading makes the next
-        // combat Update refill the clip for the new weapon.
-        if (Weapon != 0)
+        // Equipping a weapon (0 only puts the weapon away) puts the current clip back into the ammo
+        // of the weapon it came from and empties it, then gives the player the new weapon's figures.
+        // Setting Reloading makes the next combat Update refill the clip for the new weapon.
+        if (Weapon >= 1 && Weapon <= 12)
         {
             if (EquippedWeapon <= 4) { PistolAmmo += CurrentClipSize; }
             else if (EquippedWeapon <= 8) { RifleAmmo += CurrentClipSize; }
             else { ShotgunAmmo += CurrentClipSize; }
             CurrentClipSize = 0;
-        }
-
-        if (Weapon == 1 || Weapon == 2 || Weapon == 3 || Weapon == 4)
-        {
-            GM.WI.SetWeaponInformation(Weapon, true);
-            Reloading = true;
-        }
-        if (Weapon == 5 || Weapon == 6 || Weapon == 7 || Weapon == 8)
-        {
-            GM.WI.SetWeaponInformation(Weapon, true);
-            Reloading = true;
-        }
-        if (Weapon == 9 || Weapon == 10 || Weapon == 11 || Weapon == 12)
-        {
             GM.WI.SetWeaponInformation(Weapon, true);
             Reloading = true;
         }
