@@ -52,9 +52,9 @@ public class PlayerCar : MonoBehaviour {
         }
     }
 	
-	public void SwitchToDrivingMode(bool BOOL)
+	public void SwitchToDrivingMode(bool Driving)
 	{
-		if(BOOL)
+		if(Driving)
 		{
 			// Camera and player references are pointed here only when entering driving mode;
 			// leaving it does not clear them.
@@ -64,16 +64,16 @@ public class PlayerCar : MonoBehaviour {
 			GM.PlayerGameObject = gameObject;
 		}
 
-		GetComponent<RCCCarControllerV2>().enabled = BOOL;
-		GetComponent<RCCCarCameraConfig>().enabled = BOOL;
+		GetComponent<RCCCarControllerV2>().enabled = Driving;
+		GetComponent<RCCCarCameraConfig>().enabled = Driving;
 
-		enabled = BOOL;
+		enabled = Driving;
 	}
 	
-	public void SwitchToMergedModel(bool BOOL)
+	public void SwitchToMergedModel(bool Merged)
 	{
-		CarMerged.SetActive(BOOL);
-		CarNotMerged.SetActive(!BOOL);
+		CarMerged.SetActive(Merged);
+		CarNotMerged.SetActive(!Merged);
 	}
 
     public void OnTriggerEnter(Collider other)
@@ -135,10 +135,10 @@ public class PlayerCar : MonoBehaviour {
         {  
             GM.SM.PlayBodyHit();
             
-            AiPedestrianScript A = other.gameObject.GetComponent<AiPedestrianScript>();
+            AiPedestrianScript APS = other.gameObject.GetComponent<AiPedestrianScript>();
 
             // A pedestrian already dead earns nothing, though the hit sound above still plays.
-            if(!A.Dead)
+            if(!APS.Dead)
             {
                 if (RCCcontroller.speed > 2f)
                 {
@@ -147,7 +147,7 @@ public class PlayerCar : MonoBehaviour {
                     GM.UpdateMoneyLabel();
                     GM.SAVE.SaveGame(false);
 
-                    A.DeathFunction();
+                    APS.DeathFunction();
                 }
                 else
                 {
@@ -178,7 +178,7 @@ public class PlayerCar : MonoBehaviour {
 
                     // A slow bump leaves the pedestrian alive but idle for good, so it cannot pay
                     // out later unless hit again fast.
-                    A.SetIdleForever();
+                    APS.SetIdleForever();
                 }
 			}
         }

@@ -89,7 +89,7 @@ public class PlayerManager : MonoBehaviour
     public bool PlayerTired = false;                            // Set when the player ran out of stamina and can't run
     public float CheckEstateTimer = 0f;                         // to update the residents left inside
     private Color TempC;
-    private bool FinishSHootoutMission = false;
+    private bool FinishShootoutMission = false;
     private float ShootoutFinishTimer = 0f;                     // To make sure player sees the victory message for the last gang member
     // ---------------------------------------------------------
 
@@ -117,7 +117,7 @@ public class PlayerManager : MonoBehaviour
     void Update ()
     {
         // If all gangsters killed then finish mission
-        if (FinishSHootoutMission)
+        if (FinishShootoutMission)
         {
             // Gives a 2-second pause after the last gangster dies before controls come back and
             // the mission closes.
@@ -125,7 +125,7 @@ public class PlayerManager : MonoBehaviour
             if (ShootoutFinishTimer > 2f)
             {
                 ShootoutFinishTimer = 0f;
-                FinishSHootoutMission = false;
+                FinishShootoutMission = false;
 
                 GM.WalkingControls.SetActive(true);
                 TurnOffCombatMode();
@@ -286,10 +286,10 @@ public class PlayerManager : MonoBehaviour
                 // Also need to make sure the cursor doesnt go beneath the foot of the enemy
                 Vector3 T = CurrentBuilding.EnemyGangsters[CurrentLockedEnemy].transform.position;
                 // Aims the cursor 1.5 units above the enemy's position instead of at its feet.
-                Vector3 A = GM.GameCamera.GetComponent<Camera>().WorldToScreenPoint(new Vector3(T.x, T.y + 1.5f, T.z));
+                Vector3 ScreenPos = GM.GameCamera.GetComponent<Camera>().WorldToScreenPoint(new Vector3(T.x, T.y + 1.5f, T.z));
                 // Screen pixels are shifted so the screen center becomes the origin, which is the
                 // space used for the cursor's localPosition.
-                TargetCursor.transform.localPosition = new Vector3(A.x - (Screen.width / 2), A.y - (Screen.height / 2), 0);
+                TargetCursor.transform.localPosition = new Vector3(ScreenPos.x - (Screen.width / 2), ScreenPos.y - (Screen.height / 2), 0);
             }
 
             // For if player has fired via FireWeaponButton()
@@ -683,7 +683,7 @@ public class PlayerManager : MonoBehaviour
                         {
                             // The mission is not finished here. Update waits 2 seconds first so
                             // the last kill and the XP label can be seen.
-                            FinishSHootoutMission = true;
+                            FinishShootoutMission = true;
 
                             GM.SpawnPooledTextLabel(GM.PlayerGameObject.transform.position, "+30XP", false, false);
                         }

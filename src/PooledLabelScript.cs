@@ -25,8 +25,8 @@ public class PooledLabelScript : MonoBehaviour {
 			// The label sits 2 units above the target point; the screen point is shifted by half
 			// the screen so (0,0) is the screen centre, matching the local position space this
 			// label is placed in.
-			Vector3 MouseP = GM.GameCamera.GetComponent<Camera>().WorldToScreenPoint(new Vector3(TargetPosition.x, TargetPosition.y+2, TargetPosition.z));
-			transform.localPosition = new Vector3((MouseP.x) - (Screen.width / 2), (MouseP.y) - (Screen.height / 2), 0);
+			Vector3 ScreenPos = GM.GameCamera.GetComponent<Camera>().WorldToScreenPoint(new Vector3(TargetPosition.x, TargetPosition.y+2, TargetPosition.z));
+			transform.localPosition = new Vector3(ScreenPos.x - (Screen.width / 2), ScreenPos.y - (Screen.height / 2), 0);
 		}
 		//It make it transparent faster than the level marker
 		UIL.alpha -= 0.015f;

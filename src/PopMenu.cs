@@ -51,11 +51,11 @@ public class PopMenu : MonoBehaviour {
 	private int AcceptCase;
 
 	/// <summary>
-	/// MissionT is stored as AcceptCase and decides what Accept, Decline and close do later. Empty
+	/// Case is stored as AcceptCase and decides what Accept, Decline and close do later. Empty
 	/// DeclineText or AcceptText restores the default "Decline"/"Accept" labels, since those layout
 	/// 2 labels keep the last text set.
 	/// </summary>
-	public void NewPopMenu(int Lay, bool ContinueBtn, int MissionT, string TXT, Texture2D Im = null, bool Timed = false, string DeclineText = "", string AcceptText = "") {
+	public void NewPopMenu(int Lay, bool ContinueBtn, int Case, string TXT, Texture2D Im = null, bool Timed = false, string DeclineText = "", string AcceptText = "") {
 		PopOpen = true;
 		GM.Paused = true;
 		ChooseLayout(Lay);
@@ -66,7 +66,7 @@ public class PopMenu : MonoBehaviour {
 			Image.mainTexture = Im;
 		}
 		
-		AcceptCase = MissionT;
+		AcceptCase = Case;
 		//Player can not move while the menu is open
 		this.gameObject.SetActive(true);
 		AcceptButton.SetActive(true);
