@@ -63,7 +63,7 @@ public class BuildingScript : MonoBehaviour
         EnemyGangsters.Clear();
         GM.SetCamera(1);
         GM.ShowMiniMap();
-        GM.EnterExitTexture.transform.gameObject.SetActive(true);
+        GM.EnterExitTexture.gameObject.SetActive(true);
     }
 
     public void ChangeOwner(int Owner)

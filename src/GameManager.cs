@@ -591,7 +591,7 @@ Once you have delivered the package I will reward you.";
         }
         PM.CurrentBuilding.EnterBuilding(true);
         MissionInfoButton.SetActive(true);
-        EnterExitTexture.transform.gameObject.SetActive(false);
+        EnterExitTexture.gameObject.SetActive(false);
 
         PM.SwitchWeapon(PM.EquippedWeapon);
     }
@@ -1247,7 +1247,7 @@ Once you have delivered the package I will reward you.";
         if (ImpactUsed_9 > 9) { ImpactUsed_9 = 0; }
         // Looks up the pool by field name through reflection, so the public fields ImpactArray_1
         // to ImpactArray_9 must keep exactly these names. A Type outside 1 to 9 finds no field.
-        GameObject[] CurrentArray = ((GameObject[])this.GetType().GetField("ImpactArray_" + Type).GetValue(this));
+        GameObject[] CurrentArray = (GameObject[])this.GetType().GetField("ImpactArray_" + Type).GetValue(this);
         if (Type == 1) { CurrentArray[ImpactUsed_1].transform.position = POS; CurrentArray[ImpactUsed_1].transform.LookAt(LookPOS); CurrentArray[ImpactUsed_1].GetComponent<ParticleSystem>().Play(); ImpactUsed_1++; }
         if (Type == 2) { CurrentArray[ImpactUsed_2].transform.position = POS; CurrentArray[ImpactUsed_2].transform.LookAt(LookPOS); CurrentArray[ImpactUsed_2].GetComponent<ParticleSystem>().Play(); ImpactUsed_2++; }
         if (Type == 3) { CurrentArray[ImpactUsed_3].transform.position = POS; CurrentArray[ImpactUsed_3].transform.LookAt(LookPOS); CurrentArray[ImpactUsed_3].GetComponent<ParticleSystem>().Play(); ImpactUsed_3++; }

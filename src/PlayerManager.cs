@@ -341,7 +341,6 @@ public class PlayerManager : MonoBehaviour
             // This is for reloading the player's weapon
             if (Reloading == true)
             {
-                int TEMPWEP = EquippedWeapon;
                 AmmoInClipLabel.text = "-";
 
                 // WeaponDelayTimer is also used for the firing delay. The reload sound plays only
@@ -359,8 +358,8 @@ public class PlayerManager : MonoBehaviour
                     Reloading = false;
 
                     // If player has a pistol equipped
-                    if (TEMPWEP == 1 || TEMPWEP == 2 ||
-                        TEMPWEP == 3 || TEMPWEP == 4)
+                    if (EquippedWeapon == 1 || EquippedWeapon == 2 ||
+                        EquippedWeapon == 3 || EquippedWeapon == 4)
                     {
                         // For tutorial or else it will deplete ammo which is undesired
                         if (!GM.Tutorial)
@@ -395,8 +394,8 @@ public class PlayerManager : MonoBehaviour
                     }
 
                     // If player has a rifle equipped
-                    if (TEMPWEP == 5 || TEMPWEP == 6 ||
-                        TEMPWEP == 7 || TEMPWEP == 8)
+                    if (EquippedWeapon == 5 || EquippedWeapon == 6 ||
+                        EquippedWeapon == 7 || EquippedWeapon == 8)
                     {
                         if (!GM.Tutorial)
                         {
@@ -428,8 +427,8 @@ public class PlayerManager : MonoBehaviour
                     }
 
                     // If player has a shotgun equipped
-                    if (TEMPWEP == 9 || TEMPWEP == 10 ||
-                        TEMPWEP == 11 || TEMPWEP == 12)
+                    if (EquippedWeapon == 9 || EquippedWeapon == 10 ||
+                        EquippedWeapon == 11 || EquippedWeapon == 12)
                     {
                         if (!GM.Tutorial)
                         {
@@ -466,8 +465,8 @@ public class PlayerManager : MonoBehaviour
                 }
 
                 // Check if ammo empty
-                if (TEMPWEP == 1 || TEMPWEP == 2 ||
-                    TEMPWEP == 3 || TEMPWEP == 4)
+                if (EquippedWeapon == 1 || EquippedWeapon == 2 ||
+                    EquippedWeapon == 3 || EquippedWeapon == 4)
                 {
                     // Only when both the clip and the inventory are empty is the reload stopped
                     // and the out-of-ammo menu shown.
@@ -478,8 +477,8 @@ public class PlayerManager : MonoBehaviour
                         GM.POPM.NewPopMenu(2, false, 4, "You ran out of ammo!\nWould you like to switch weapons or buy ammo?\nDecline to quit the mission.", null, false, string.Empty, string.Empty);
                     }
                 }
-                if (TEMPWEP == 5 || TEMPWEP == 6 ||
-                         TEMPWEP == 7 || TEMPWEP == 8)
+                if (EquippedWeapon == 5 || EquippedWeapon == 6 ||
+                         EquippedWeapon == 7 || EquippedWeapon == 8)
                 {
                     if (RifleAmmo <= 0 && CurrentClipSize <= 0)
                     {
@@ -488,8 +487,8 @@ public class PlayerManager : MonoBehaviour
                         GM.POPM.NewPopMenu(2, false, 4, "You ran out of ammo!\nWould you like to switch weapons or buy ammo?\nDecline to quit the mission.", null, false, string.Empty, string.Empty);
                     }
                 }
-                if (TEMPWEP == 9 || TEMPWEP == 10 ||
-                         TEMPWEP == 11 || TEMPWEP == 12)
+                if (EquippedWeapon == 9 || EquippedWeapon == 10 ||
+                         EquippedWeapon == 11 || EquippedWeapon == 12)
                 {
                     if (ShotgunAmmo <= 0 && CurrentClipSize <= 0)
                     {
@@ -1132,7 +1131,7 @@ public class PlayerManager : MonoBehaviour
     {
         if (CurrentBuilding.BuildingType == 2)                                              // Garage entrance has different visuals
         {                                                                                   // So it has a different texture outside
-            GM.EnterExitTexture.transform.gameObject.SetActive(false);
+            GM.EnterExitTexture.gameObject.SetActive(false);
         }
 
         CurrentBuilding.EnterBuilding(false);                                               // Enter the building as normal
@@ -1353,7 +1352,7 @@ public class PlayerManager : MonoBehaviour
     {
         if (CurrentBuilding.BuildingType == 2)                                              // Garage entrance has different visuals
         {                                                                                   // So it has a different texture outside
-            GM.EnterExitTexture.transform.gameObject.SetActive(true);
+            GM.EnterExitTexture.gameObject.SetActive(true);
         }
 
         CurrentBuilding.ExitBuilding();

@@ -11,8 +11,7 @@ public class SaveManager : MonoBehaviour
 		/// </summary>
 		void Awake()
 		{
-				GameObject go = transform.gameObject;
-				go.name = "SaveManager";
+				gameObject.name = "SaveManager";
 				GameObject.DontDestroyOnLoad(gameObject);
 		}
 		

@@ -48,11 +48,6 @@ public class TrafficController : MonoBehaviour {
 		/// several frames while the level loads.
 		/// </summary>
 		IEnumerator SpawnTraffic(){
-				int SpawnCarType = 1;
-				int SpawnPedestrianType = 1;
-		
-				int spawnstuff = 0;
-		
 				AiCarWaypoints = GameObject.FindGameObjectsWithTag ("AiCarWaypoints");
 				yield return null;
 		
