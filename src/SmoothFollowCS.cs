@@ -1,5 +1,6 @@
 using UnityEngine;
 
+[AddComponentMenu("Camera-Control/Smooth Follow")]
 public class SmoothFollowCS : MonoBehaviour
 {
 	public Transform target;
@@ -11,7 +12,6 @@ public class SmoothFollowCS : MonoBehaviour
 	public float heightDamping = 2.0f;
 	public float rotationDamping = 3.0f;
 	
-	[AddComponentMenu("Camera-Control/Smooth Follow")]
 	void LateUpdate ()
 	{
 		// Early out if we don't have a target

@@ -187,7 +187,6 @@ namespace UnityEngine
 
     public sealed class HideInInspector : Attribute { }
     public sealed class RequireComponent : Attribute { public RequireComponent(Type t) { } }
-    [AttributeUsage(AttributeTargets.All)]
     public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menu) { } }
 }
 
