@@ -3,11 +3,11 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// One test per job of ../shared/JOBS.md, played as the start builds the game.
+// One test for each part of play, played as the start builds the game.
 public class JobTests : GameTest
 {
     [Fact]
-    public void J01_StartAndLoading()
+    public void StartAndLoading()
     {
         Run("frames 1");
         var ls = GM.LoadingScreenLoader.GetComponent<LoadingScreenScript>();
@@ -34,7 +34,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J02_SaveAndLoad()
+    public void SaveAndLoad()
     {
         Saved("GoldBars", 4, "OwnedCar", 3, "Player_Level", 2);
         Run("click GameManager OpenFacebook");
@@ -55,7 +55,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J03_PauseAndMenus()
+    public void PauseAndMenus()
     {
         Saved();
         Run("click GameManager PauseGame");
@@ -89,7 +89,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J04_StealCarMission()
+    public void StealCarMission()
     {
         Saved();
         Run("goto StartMission_StealCar");
@@ -123,7 +123,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J05_PackageMission()
+    public void PackageMission()
     {
         Saved();
         Run("goto StartMission_Package");
@@ -149,7 +149,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J06_ShootoutMission()
+    public void ShootoutMission()
     {
         Saved();
         // A takeover quit from the pause menu is called off, the car button back
@@ -207,7 +207,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J07_QuitMissionAndInfo()
+    public void QuitMissionAndInfo()
     {
         Saved();
         Run("goto StartMission_Package", "click PopMenu Click_Accept", "click GameManager PauseGame");
@@ -224,7 +224,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J08_EnterAndExitCar()
+    public void EnterAndExitCar()
     {
         Saved();
         var car = GM.PlayerCar;
@@ -249,7 +249,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J09_DrivingAndCrashes()
+    public void DrivingAndCrashes()
     {
         Saved();
         Drive();
@@ -279,7 +279,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J10_GarageAndBuyingCars()
+    public void GarageAndBuyingCars()
     {
         Saved("Money", 100);
         Run("goto GarageEntrance");
@@ -312,7 +312,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J11_Shop()
+    public void Shop()
     {
         Saved("GoldBars", 1213);
         Run("click GameManager ShowShopMenuTab_1");
@@ -338,7 +338,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J12_SkillsAndLevels()
+    public void SkillsAndLevels()
     {
         Saved("Player_SkillPoints", 2);
         Run("click GameManager ShowSkillsMenu");
@@ -356,7 +356,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J13_Weapons()
+    public void Weapons()
     {
         Saved();
         Run("click ThirdPersonController SwitchWeapon 5");
@@ -381,7 +381,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J14_RealEstate()
+    public void RealEstate()
     {
         Saved();
         Run("click GameManager ShowRealEstateMenu");
@@ -410,7 +410,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J15_Tutorial()
+    public void Tutorial()
     {
         Run("frames 10");
         Assert.True(GM.Tutorial && GM.TUT.NextButton.activeSelf);
@@ -438,7 +438,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J16_Traffic()
+    public void Traffic()
     {
         Saved();
         var car = Obj("TrafficCar_1(Clone)").transform;
@@ -465,7 +465,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J17_Sound()
+    public void Sound()
     {
         Saved();
         var music = GM.SM.GetComponents<AudioSource>()[2];
@@ -481,7 +481,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J18_LinksAndRating()
+    public void LinksAndRating()
     {
         Saved("AskForRating", 6);
         Run("click GameManager MoreGames", "click GameManager OpenFacebook", "click GameManager OpenFacebook");
@@ -505,9 +505,9 @@ public class JobTests : GameTest
         Assert.True(Engine.QuitRequested);
     }
 
-    // J01 sees the ad sequence with ads on; with them off it runs without the request
+    // StartAndLoading sees the ad sequence with ads on; with them off it runs without the request
     [Fact]
-    public void J19_Ads()
+    public void Ads()
     {
         Saved("DisableAds", 1);
         Out.GetStringBuilder().Clear();
@@ -522,7 +522,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J20_Cameras()
+    public void Cameras()
     {
         Saved();
         var cam = GM.GameCamera;
@@ -546,7 +546,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J21_PropsAndEffects()
+    public void PropsAndEffects()
     {
         var door = GM.PlayerCar.GetComponent<PlayerCar>().CarDoor;
         Run("frames 100");
@@ -584,7 +584,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J22_WalkingAndStamina()
+    public void WalkingAndStamina()
     {
         Saved();
         var p = GM.PlayerCharacter.transform;
@@ -605,7 +605,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J23_Popups()
+    public void Popups()
     {
         Saved();
         // The reminder after 5 minutes without a mission: layout 4 on layout 3's buttons
