@@ -1216,8 +1216,8 @@ Once you have delivered the package I will reward you.";
         // Projects a point 2 units above the given position. Subtracting half the screen size
         // moves the origin from the bottom-left corner to the screen centre, where the UI label
         // expects it. For example, screen point (960, 540) on a 1920x1080 screen becomes (0, 0).
-        Vector3 Pos = GameCamera.GetComponent<Camera>().WorldToScreenPoint(new Vector3(POS.x, POS.y + 2, POS.z));
-        PooledLabelArray[PooledLabelUsed].transform.localPosition = new Vector3(Pos.x - (Screen.width / 2), Pos.y - (Screen.height / 2), 0);
+        Vector3 ScreenPos = GameCamera.GetComponent<Camera>().WorldToScreenPoint(new Vector3(POS.x, POS.y + 2, POS.z));
+        PooledLabelArray[PooledLabelUsed].transform.localPosition = new Vector3(ScreenPos.x - (Screen.width / 2), ScreenPos.y - (Screen.height / 2), 0);
         PooledLabelArray[PooledLabelUsed].GetComponent<UILabel>().text = TXT;
         PooledLabelArray[PooledLabelUsed].SetActive(true);
         if (ShowDollarIcon)
