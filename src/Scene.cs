@@ -140,8 +140,8 @@ public static class Scene
             popMenu.GM = GM;
             for (int i = 1; i < 5; i++)
             {
-                var layout = NewMenu("Layout_" + i, popMenuObject);
                 var layoutName = "Layout_" + i;
+                var layout = NewMenu(layoutName, popMenuObject);
                 SetField(popMenu, layoutName, layout); SetField(popMenu, layoutName + "_txt", NewLabel("Text", layout).gameObject);
                 if (i < 4)
                 {
